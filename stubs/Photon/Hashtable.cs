@@ -1,0 +1,14 @@
+// Stand-in for Photon's ExitGames.Client.Photon.Hashtable (not Photon's code): a missing key reads as null.
+using System.Collections.Generic;
+
+namespace ExitGames.Client.Photon
+{
+    public class Hashtable : Dictionary<object, object>
+    {
+        public new object this[object key]
+        {
+            get { return TryGetValue(key, out object value) ? value : null; }
+            set { base[key] = value; }
+        }
+    }
+}
