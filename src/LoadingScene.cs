@@ -1,0 +1,9 @@
+/// <summary>
+/// The scene that the loading screen goes on to.
+/// </summary>
+public enum LoadingScene
+{
+    Lobby,
+    Game,
+    Arena
+}
