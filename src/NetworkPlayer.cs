@@ -22,12 +22,12 @@ public class NetworkPlayer : Photon.MonoBehaviour {
     void Awake()
     {
         game = FindObjectOfType<Game>();
-        game.AddPNList(photonView);
 
         if (photonView.isMine)
         {
             gameObject.name = "me";
             game.MyPlayerSearch(this);
+            game.AddPNList(photonView);
             LocalInArenaTimer timer = FindObjectOfType<LocalInArenaTimer>();
             if (timer != null)
             {
