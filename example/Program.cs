@@ -95,7 +95,7 @@ public static class Program
     // The active component of that type.
     static Component Active(Type type)
     {
-        return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).First(type.IsInstanceOfType);
+        return Engine.ActiveComponents<Component>().First(type.IsInstanceOfType);
     }
 
     // What a button does: calls the public method on the active component of that type.

@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>()
         {
-            return Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+            return Engine.ActiveComponents<T>().FirstOrDefault();
         }
 
         // A destroyed object equals null, as in Unity.

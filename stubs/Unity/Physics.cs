@@ -2,7 +2,6 @@
 // box of its size around its object; a ray finds the nearest box that it enters, not one that it
 // starts in. The whole ground is walkable, and an agent walks straight to its destination.
 using System;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -30,7 +29,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit { distance = maxDistance };
             Vector3 d = direction / direction.magnitude;
             float[] o = { origin.x, origin.y, origin.z }, v = { d.x, d.y, d.z };
-            foreach (Collider c in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()))
+            foreach (Collider c in Engine.ActiveComponents<Collider>())
             {
                 Vector3 min = c.transform.position - c.size / 2, max = c.transform.position + c.size / 2;
                 float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
