@@ -35,7 +35,6 @@ public class Room
 {
     public string name;
     public bool visible;
-    public bool open = true;
     public byte maxPlayers;
     /// <summary>Only the properties listed for the lobby; random join filters on these.</summary>
     public Hashtable propertiesListedInLobby = new Hashtable();
@@ -170,7 +169,7 @@ public static class PhotonNetwork
     {
         Engine.Later(() =>
         {
-            Room found = rooms.Find(r => r.name == roomName && r.open && r.players.Count < r.maxPlayers);
+            Room found = rooms.Find(r => r.name == roomName && r.players.Count < r.maxPlayers);
             if (found == null)
             {
                 Engine.Broadcast("OnPhotonJoinRoomFailed", (object)new object[] { (short)32758, "Game does not exist" });
@@ -181,13 +180,13 @@ public static class PhotonNetwork
         return true;
     }
 
-    /// <summary>Joins an open, visible room with room for one more, whose lobby properties hold all
+    /// <summary>Joins a visible room with room for one more, whose lobby properties hold all
     /// those expected and whose maxPlayers is the one asked.</summary>
     public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
     {
         Engine.Later(() =>
         {
-            Room found = rooms.Find(r => r.visible && r.open && r.maxPlayers == expectedMaxPlayers && r.players.Count < r.maxPlayers
+            Room found = rooms.Find(r => r.visible && r.maxPlayers == expectedMaxPlayers && r.players.Count < r.maxPlayers
                 && expectedCustomRoomProperties.All(p => Equals(r.propertiesListedInLobby[p.Key], p.Value)));
             if (found == null)
             {

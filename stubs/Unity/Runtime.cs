@@ -102,7 +102,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, I }
+    public enum KeyCode { I }
 
     public static class Input
     {
