@@ -98,18 +98,31 @@ public static class Program
         return Engine.ActiveComponents<Component>().First(type.IsInstanceOfType);
     }
 
-    // What a button does: calls the public method on the active component of that type.
+    // What a button does: calls the public method on the active component of that type, unless the
+    // shown button wired to it is not interactable.
     static void Click(string target, string[] args)
     {
+        Button button = Engine.ActiveComponents<Button>().Find(b => b.onClick == target);
+        if (button != null && !button.interactable)
+        {
+            Console.WriteLine("the button " + button.gameObject.name + " is off");
+            return;
+        }
         string[] names = target.Split('.');
         Component component = Active(TypeNamed(names[0]));
         MethodInfo method = component.GetType().GetMethods().First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
         method.Invoke(component, method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
     }
 
-    // A slider's value or a toggle's tick by object name, else a field as the inspector sets it.
+    // A slider's value or a toggle's tick by object name, else a field as the inspector sets it;
+    // the purchase check is no field to set.
     static void Set(string target, string value)
     {
+        if (target == "InventoryController.paidVersion")
+        {
+            Console.WriteLine("paidVersion is a purchase check: it stays off");
+            return;
+        }
         GameObject go = GameObject.Find(target);
         if (go != null && go.GetComponent<Slider>() != null)
         {
@@ -141,7 +154,8 @@ public static class Program
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
-    // Each active object of the scene with its text, fill, interactable or value.
+    // Each active object of the scene with its text, sprite, fill, interactable or value, and its
+    // position away from the origin.
     static void Show()
     {
         foreach (GameObject go in Engine.objects.Where(g => g.activeInHierarchy))
@@ -154,8 +168,9 @@ public static class Program
                     case Text text when text.enabled:
                         shown += " \"" + text.text + "\"";
                         break;
-                    case Image image when image.enabled && image.fillAmount < 1:
-                        shown += " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+                    case Image image when image.enabled:
+                        shown += image.sprite != null ? " sprite " + image.sprite.name : string.Empty;
+                        shown += image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty;
                         break;
                     case Slider slider:
                         shown += " value " + slider.value.ToString(CultureInfo.InvariantCulture);
@@ -170,6 +185,10 @@ public static class Program
                         shown += " (canvas off)";
                         break;
                 }
+            }
+            if (!go.transform.position.Equals(new Vector3()))
+            {
+                shown += " at " + go.transform.position;
             }
             Console.WriteLine(shown);
         }

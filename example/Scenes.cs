@@ -152,6 +152,7 @@ public static class Scenes
         lobby.createField = Panel("CreateWorld", lobby.serverList.transform);
         lobby.createRoomName = Label("RoomName", "", lobby.createField.transform);
         lobby.createButton = Add<Button>("Create", lobby.createField.transform);
+        lobby.createButton.onClick = "Lobby.CreateRoom";
         lobby.createPass = Add<Toggle>("Hidden", lobby.createField.transform);
         lobby.searchField = Panel("SearchWorld", lobby.serverList.transform);
         lobby.serachNameText = Label("SearchName", "", lobby.searchField.transform);
@@ -159,6 +160,7 @@ public static class Scenes
         lobby.CreateCharacterField = Panel("CreateCharacter");
         lobby.changeNameText = Label("NameInput", "", lobby.CreateCharacterField.transform);
         lobby.saveNickBtn = Add<Button>("SaveNick", lobby.CreateCharacterField.transform);
+        lobby.saveNickBtn.onClick = "Lobby.OnSaveNick";
         lobby.manButton = Add<Image>("BoyButton", lobby.CreateCharacterField.transform).gameObject;
         lobby.girlButton = Add<Image>("GirlButton", lobby.CreateCharacterField.transform).gameObject;
         lobby.nicknameField = Panel("NicknameField");
@@ -268,10 +270,12 @@ public static class Scenes
         timer.scoreText = Label("Score");
         timer.looseLayer = Panel("Lose");
         timer.x2Button = Add<Button>("X2", timer.looseLayer.transform);
+        timer.x2Button.onClick = "LocalInArenaTimer.ShowAd";
         timer.pointsText = Label("Points", "", timer.looseLayer.transform);
         timer.rankText = Label("Rank", "", timer.looseLayer.transform);
         timer.winLayer = Panel("Win");
         timer.x2ButtonWin = Add<Button>("X2Win", timer.winLayer.transform);
+        timer.x2ButtonWin.onClick = "LocalInArenaTimer.ShowAd";
         timer.pointsTextWin = Label("PointsWin", "", timer.winLayer.transform);
         timer.rankTextWin = Label("RankWin", "", timer.winLayer.transform);
         timer.LevelSteps = new[] { 100, 300, 700, 1500, 3000, 6000, 10000, 20000, 40000, 80000 };

@@ -259,7 +259,12 @@ public static class PhotonNetwork
     /// <summary>A copy of the Resources prefab, its PhotonView owned by this player.</summary>
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group)
     {
-        return Engine.Copy((GameObject)Resources.Load(prefabName), position, rotation, go => go.GetComponent<PhotonView>().owner = player);
+        return InstantiateFor(player, prefabName, position, rotation);
+    }
+
+    static GameObject InstantiateFor(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation)
+    {
+        return Engine.Copy((GameObject)Resources.Load(prefabName), position, rotation, go => go.GetComponent<PhotonView>().owner = owner);
     }
 
     public static void Destroy(GameObject targetGo)
@@ -267,14 +272,23 @@ public static class PhotonNetwork
         UnityEngine.Object.Destroy(targetGo);
     }
 
-    /// <summary>Another player enters this player's room.</summary>
-    public static PhotonPlayer AddPlayer(string name, int score)
+    /// <summary>Another player enters this player's room, as the server lets them, and their
+    /// client instantiates their "Player" there.</summary>
+    public static void AddPlayer(string name, int score)
     {
+        if (room == null || room.players.Count >= room.maxPlayers)
+        {
+            Debug.Log(name + " cannot join: " + (room == null ? "there is no room" : "the room is full"));
+            return;
+        }
         PhotonPlayer other = new PhotonPlayer { ID = ++room.lastId, name = name };
         other.SetScore(score);
         room.players.Add(other);
-        Engine.Later(() => Engine.Broadcast("OnPhotonPlayerConnected", other));
-        return other;
+        Engine.Later(() =>
+        {
+            Engine.Broadcast("OnPhotonPlayerConnected", other);
+            InstantiateFor(other, "Player", new Vector3(), Quaternion.identity);
+        });
     }
 
     /// <summary>Another player opens a world: a visible room of 8 with "Wd" listed for the lobby.</summary>

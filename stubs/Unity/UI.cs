@@ -10,7 +10,14 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        private float fill = 1;
+
+        /// <summary>Kept within 0 to 1.</summary>
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = System.Math.Clamp(value, 0, 1); }
+        }
     }
 
     public class Selectable : Behaviour
@@ -20,6 +27,8 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        /// <summary>The method that the scene wires to the button, as "Type.Method".</summary>
+        public string onClick;
     }
 
     public class Slider : Selectable
