@@ -32,7 +32,7 @@ public class InventoryController : MonoBehaviour {
 
     /// <summary>
     /// Adds to the slot that holds the item, else puts a copy from the catalogue into the first
-    /// empty slot.
+    /// empty slot; an id that the catalogue lacks adds nothing.
     /// </summary>
     public void AddItem(int id, int value)
     {
@@ -46,11 +46,17 @@ public class InventoryController : MonoBehaviour {
             }
         }
 
+        Item item = database.GetItem(id);
+        if (item == null)
+        {
+            return;
+        }
+
         for (int i = 0; i < items.Count; i++)
         {
             if (items[i].itemName == null)
             {
-                items[i] = database.GetItem(id);
+                items[i] = item;
                 items[i].itemValue = value;
                 idSlotUpdate = i;
                 return;

@@ -38,7 +38,7 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void AddItemStacksOnTheSlotHoldingTheItemElseTakesTheFirstEmptySlot()
+    public void AddItemStacksOnTheSlotHoldingTheItemElseTakesTheFirstEmptySlotAndAddsNothingOutsideTheCatalogue()
     {
         ToLobby();
         Inventory.AddItem(1, 5);
@@ -50,6 +50,12 @@ public class RuleTests : World
         Inventory.AddItem(2, 4);
         Assert.Equal(1, Inventory.idSlotUpdate);
         Assert.Equal(9, Inventory.items[1].itemValue);
+
+        Inventory.AddItem(99, 1);
+        Assert.Equal(1, Inventory.idSlotUpdate);
+        Inventory.AddItem(4, 1);
+        Assert.Equal(2, Inventory.idSlotUpdate);
+        Assert.Equal("pick", Inventory.items[2].itemName);
     }
 
     [Theory]
