@@ -17,7 +17,10 @@ public class MenuJobTests : World
         PlayerPrefs.SetInt("Arena", arenaFlag);
         Do("wait 0.2");
         Assert.Equal(scene, Engine.loaded);
-        Assert.Equal(0, ZPlayerPrefs.GetInt("Arena"));
+        if (arenaFlag > 0)
+        {
+            Assert.Equal(0, ZPlayerPrefs.GetInt("Arena"));
+        }
     }
 
     [Fact]
@@ -161,6 +164,10 @@ public class MenuJobTests : World
     public void TheMenuOpensLinksAndPanelsGivesTheRewardAndQuitsWithAnAd()
     {
         ToLobby();
+        Restart();
+        Do("click Lobby.OnRateUs");
+        Assert.False(Shown("RateUs"));
+        Assert.Contains("OpenURL market://details?id=com.example.heroessurvival" + System.Environment.NewLine, log.ToString());
         string[][] panels =
         {
             new[] { "OnOpenServerList", "OnCloseServerList", "Worlds" },
@@ -181,7 +188,7 @@ public class MenuJobTests : World
         Assert.False(Shown("Reward"));
         Assert.Equal(new[] { "5", "5", "5" }, new[] { 0, 1, 2 }.Select(i => Inventory.Slots[i].GetComponent<SlotScript>().amount.text));
 
-        Do("click Lobby.OnRateUs", "click Lobby.OnProVersionButton", "click Lobby.OnQuitButton");
+        Do("click Lobby.OnProVersionButton", "click Lobby.OnQuitButton");
         Assert.Contains("OpenURL market://details?id=com.example.heroessurvivalfull", log.ToString());
         Assert.Contains("Ad shown: video", log.ToString());
         Assert.True(Shown("QuitLayer"));

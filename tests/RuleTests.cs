@@ -104,15 +104,22 @@ public class RuleTests : World
     }
 
     [Fact]
+    public void TheSpawnerKeepsAtMostItsMaximumOfBeastsAndSpawnsAgainOnceOneDies()
+    {
+        ToWorld();
+        Do("set SpawnController.maxBeasts 2", "set SpawnController.spawnDelay 1", "set SpawnController.spawnRange 5", "wait 10");
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Beast").Length);
+        Do("click BeastController.OnDamageReceived 100 1", "wait 1");
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Beast").Length);
+    }
+
+    [Fact]
     public void ThePaidVersionShowsNoAdsNoGiftAndNoHungerButton()
     {
         ToLobby();
         Inventory.paidVersion = true;
-        Do("click Lobby.OnQuitButton", "click Lobby.JoinOrCreateRoom");
-        while (Engine.loaded != "Game")
-        {
-            Engine.Frame();
-        }
+        Do("click Lobby.OnQuitButton", "click Lobby.JoinOrCreateRoom", "wait 0.04");
+        Assert.Equal("Game", Engine.loaded);
         Inventory.paidVersion = true;
         Do("wait 181", "click Game.HungryBtn true");
         Assert.False(Shown("Gift"));

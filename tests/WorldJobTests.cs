@@ -143,7 +143,9 @@ public class WorldJobTests : World
         Do("click MainCanvas.OnInventoryClose");
         Assert.False(canvas.enabled);
 
-        Do("wait 180");
+        Do("wait 179.8");
+        Assert.False(Shown("Gift"));
+        Do("wait 0.2");
         Assert.True(Shown("Gift"));
         Do("click MainCanvas.OnOpenGift", "click MainCanvas.Reward", "click MainCanvas.ShowAd");
         Assert.False(Shown("Gift"));
