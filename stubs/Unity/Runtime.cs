@@ -183,14 +183,15 @@ namespace UnityEngine
         public static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
         public static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        /// <summary>A registered prefab, or a sprite from Resources/name.png; null when there is neither.</summary>
+        /// <summary>A registered prefab, or a sprite from Resources/name.png found without regard to case, as Unity does; null when there is neither.</summary>
         public static Object Load(string path)
         {
             if (prefabs.TryGetValue(path, out Object prefab))
             {
                 return prefab;
             }
-            return File.Exists(Path.Combine(folder, path + ".png")) ? new Sprite { name = path } : null;
+            bool found = Directory.EnumerateFiles(folder, "*.png").Any(f => string.Equals(Path.GetFileName(f), path + ".png", StringComparison.OrdinalIgnoreCase));
+            return found ? new Sprite { name = path } : null;
         }
 
         public static T Load<T>(string path) where T : Object
