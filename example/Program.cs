@@ -99,13 +99,14 @@ public static class Program
     }
 
     // What a button does: calls the public method on the active component of that type, unless the
-    // shown button wired to it is not interactable.
+    // buttons wired to it are all hidden, or the shown one is not interactable.
     static void Click(string target, string[] args)
     {
-        Button button = Engine.ActiveComponents<Button>().Find(b => b.onClick == target);
-        if (button != null && !button.interactable)
+        Button[] wired = Engine.objects.SelectMany(g => g.GetComponents<Button>()).Where(b => b.onClick == target).ToArray();
+        Button button = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy);
+        if (wired.Length > 0 && (button == null || !button.interactable))
         {
-            Console.WriteLine("the button " + button.gameObject.name + " is off");
+            Console.WriteLine("the button " + (button ?? wired[0]).gameObject.name + (button == null ? " is hidden" : " is off"));
             return;
         }
         string[] names = target.Split('.');
