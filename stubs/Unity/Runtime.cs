@@ -182,6 +182,7 @@ namespace UnityEngine
         /// <summary>The prefabs that the start registers by name.</summary>
         public static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
         public static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly HashSet<string> sprites = new HashSet<string>(Directory.EnumerateFiles(folder, "*.png").Select(Path.GetFileNameWithoutExtension), StringComparer.OrdinalIgnoreCase);
 
         /// <summary>A registered prefab, or a sprite from Resources/name.png found without regard to case, as Unity does; null when there is neither.</summary>
         public static Object Load(string path)
@@ -190,8 +191,7 @@ namespace UnityEngine
             {
                 return prefab;
             }
-            bool found = Directory.EnumerateFiles(folder, "*.png").Any(f => string.Equals(Path.GetFileName(f), path + ".png", StringComparison.OrdinalIgnoreCase));
-            return found ? new Sprite { name = path } : null;
+            return sprites.Contains(path) ? new Sprite { name = path } : null;
         }
 
         public static T Load<T>(string path) where T : Object
