@@ -89,7 +89,7 @@ public class BeastController : Photon.MonoBehaviour {
                 deleter = false;
             }
 
-            if (deleter == false && !GameObject.Find("me").GetComponent<NetworkPlayer>().ontheBoat)
+            if (deleter == false && !isDie && !GameObject.Find("me").GetComponent<NetworkPlayer>().ontheBoat)
             {
                 PhotonNetwork.Destroy(gameObject);
                 GameObject.Find("me").GetComponent<NetworkPlayer>().spawnTroller.BeastDeCount();
@@ -209,12 +209,14 @@ public class BeastController : Photon.MonoBehaviour {
         {
             while (true)
             {
+                bool inRange = false;
                 for (int i = 0; i < playerPos.Length; i++)
                 {
                     if (playerPos[i] != null)
                     {
                         if (Vector3.Distance(transform.position, playerPos[i].transform.position) < range)
                         {
+                            inRange = true;
                             if (beastType == 0)
                             {
                                 OutRun();
@@ -234,12 +236,13 @@ public class BeastController : Photon.MonoBehaviour {
                                 }
                             }
                         }
-                        else
-                        {
-                            anim.SetBool("Run", false);
-                            run = false;
-                        }
                     }
+                }
+
+                if (!inRange)
+                {
+                    anim.SetBool("Run", false);
+                    run = false;
                 }
 
                 yield return new WaitForFixedUpdate();
@@ -375,10 +378,12 @@ public class BeastController : Photon.MonoBehaviour {
             if (hit.collider.CompareTag("Arena"))
             {
                 NavMeshHit navhit;
-                NavMesh.SamplePosition(hit.point,out navhit, 1.0f, 1);
-                randomPath = navhit.position;
+                if (NavMesh.SamplePosition(hit.point,out navhit, 1.0f, 1))
+                {
+                    randomPath = navhit.position;
 
-                searchWay = true;
+                    searchWay = true;
+                }
             }
         }
     }

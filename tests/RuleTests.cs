@@ -81,12 +81,17 @@ public class RuleTests : World
     {
         Resources.Load<GameObject>("Beast").GetComponent<BeastController>().beastType = beastType;
         ToWorld();
+        // Another player far away, whom the beasts see once they look for players again after 10 s.
+        Do("join Bob", "wait 0.1");
+        GameObject.Find("Player(Clone)").transform.position = Me.transform.position + new Vector3(300, 0, 0);
+        Do("wait 10");
         BeastController beast = Object.FindObjectOfType<BeastController>();
         beast.currHp -= damage;
-        beast.transform.position = Me.transform.position + new Vector3(3, 0, 0);
+        beast.transform.position = Me.transform.position + new Vector3(4, 0, 0);
         Do("wait 0.1");
         NavMeshAgent agent = beast.GetComponent<NavMeshAgent>();
         Assert.Equal(runs, agent.speed == beast.runSpeed);
+        Assert.Equal(runs, beast.GetComponent<Animator>().GetBool("Run"));
         Assert.Equal(chases, agent.destination.Equals(Me.transform.position));
     }
 

@@ -104,6 +104,7 @@ public class WorldJobTests : World
         Assert.True(beast.isDie);
         Assert.True(beast.GetComponent<Animator>().WasTriggered("Death"));
 
+        beast.transform.position = Me.transform.position + new Vector3(300, 0, 0);
         Do("wait 29.9");
         Assert.False(beast == null);
         Do("wait 0.1");
