@@ -55,7 +55,7 @@ public class LocalInArenaTimer : MonoBehaviour {
         currScore++;
         scoreText.text = currScore.ToString();
         // Reaching 10 points wins the round; EndRound(false) means "did not lose".
-        if(currScore == 10)
+        if(currScore == 10 && !endTime)
         {
             endTime = true;
             EndRound(false);
