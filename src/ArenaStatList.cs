@@ -31,7 +31,7 @@ public class ArenaStatList : Photon.MonoBehaviour {
 
                 foreach (GameObject check in finedplayer)
                 {
-                    for (int k = 0; k < players.Count; k++)
+                    for (int k = 0; k < players.Count && k < playerNames.Length; k++)
                     {
                         if (check.GetComponent<PhotonView>().owner.name == players[k].name)
                         {
@@ -72,7 +72,7 @@ public class ArenaStatList : Photon.MonoBehaviour {
                 foreach (GameObject check in finedplayer)
                 {
 
-                    for (int k = 0; k < players.Count; k++)
+                    for (int k = 0; k < players.Count && k < playerNames.Length; k++)
                     {
                         if (check.GetComponent<PhotonView>().owner.name == players[k].name)
                         {

@@ -200,13 +200,14 @@ public class Game : Photon.MonoBehaviour {
     // Spawner. Sometimes PN have host.
     void SpawnPlayer()
     {
+        Transform point = spawnPoint[Random.Range(0, 2)];
         if (PhotonNetwork.room != null && !PhotonNetwork.offlineMode)
         {
-            PhotonNetwork.Instantiate("Player", spawnPoint[Random.Range(0, 2)].position, spawnPoint[Random.Range(0, 2)].rotation, 0);
+            PhotonNetwork.Instantiate("Player", point.position, point.rotation, 0);
         }
         else
         {
-            Instantiate((GameObject)Resources.Load("Player"), spawnPoint[Random.Range(0, 2)].position, spawnPoint[Random.Range(0, 2)].rotation);
+            Instantiate((GameObject)Resources.Load("Player"), point.position, point.rotation);
         }
     }
 

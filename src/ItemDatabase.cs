@@ -108,7 +108,7 @@ public class ItemDatabase : MonoBehaviour
         items.Add(new Item("glass pvp pants", 71, "Heavy steel pants", 26, 1, Item.ItemType.Legs, 12700, 0, 0));
         items.Add(new Item("glass pvp gloves", 72, "Heavy steel gloves", 13, 1, Item.ItemType.Arms, 8300, 0, 0));
         items.Add(new Item("glass pvp armour", 73, "Heavy steel chest", 26, 1, Item.ItemType.Chest, 5400, 0, 0));
-        items.Add(new Item("glass pvp helmet", 74, "Heavy steel gloves", 18, 1, Item.ItemType.Head, 3600, 0, 0));
+        items.Add(new Item("glass pvp helmet", 74, "Heavy steel helmet", 18, 1, Item.ItemType.Head, 3600, 0, 0));
 
     }
 
