@@ -5,7 +5,7 @@ using UnityEngine.AI;
 
 public class BeastController : Photon.MonoBehaviour {
 
-    // Sound of bead
+    // Sound of a hit
     private AudioSource audio;
 
     private NavMeshAgent navAgent;
@@ -23,13 +23,13 @@ public class BeastController : Photon.MonoBehaviour {
     public bool isDie;
     private bool run; //For bandit
 
-    private CapsuleCollider llider;
-    private GameObject[] playerPos;
+    private CapsuleCollider capsule;
+    private GameObject[] players;
 
     // For random pathes
     public GameObject waypointer;
-    private bool deleter;
-    private bool rewho;
+    private bool playerNear;
+    private bool knownAttacker;
 
     public float rayDistance;
     private Vector3 randomPath;
@@ -40,7 +40,7 @@ public class BeastController : Photon.MonoBehaviour {
     {
         anim = GetComponent<Animator>();
         audio = GetComponent<AudioSource>();
-        llider = GetComponent<CapsuleCollider>();
+        capsule = GetComponent<CapsuleCollider>();
         navAgent = GetComponent<NavMeshAgent>();
 
         if (photonView.isMine)
@@ -57,7 +57,7 @@ public class BeastController : Photon.MonoBehaviour {
         // Stop everything after this if the IA was off
         if (navAgent.enabled)
         {
-            StartCoroutine(ChekPlayerCount());
+            StartCoroutine(CheckPlayerCount());
 
             if (beastType == 0)
             {
@@ -71,28 +71,28 @@ public class BeastController : Photon.MonoBehaviour {
         }
 	}
 
-    IEnumerator ChekPlayerCount()
+    IEnumerator CheckPlayerCount()
     {
 
         while (true)
         {
-            playerPos = GameObject.FindGameObjectsWithTag("Player");
+            players = GameObject.FindGameObjectsWithTag("Player");
 
-            for (int i = 0; i < playerPos.Length; i++)
+            for (int i = 0; i < players.Length; i++)
             {
-                if (Vector3.Distance(transform.position, playerPos[i].transform.position) < 65)
+                if (Vector3.Distance(transform.position, players[i].transform.position) < 65)
                 {
-                    deleter = true;
+                    playerNear = true;
                     break;
                 }
 
-                deleter = false;
+                playerNear = false;
             }
 
-            if (deleter == false && !isDie && !GameObject.Find("me").GetComponent<NetworkPlayer>().ontheBoat)
+            if (playerNear == false && !isDie && !GameObject.Find("me").GetComponent<NetworkPlayer>().ontheBoat)
             {
                 PhotonNetwork.Destroy(gameObject);
-                GameObject.Find("me").GetComponent<NetworkPlayer>().spawnTroller.BeastDeCount();
+                GameObject.Find("me").GetComponent<NetworkPlayer>().spawnController.BeastDeCount();
             }
 
             yield return new WaitForSeconds(10);
@@ -135,18 +135,18 @@ public class BeastController : Photon.MonoBehaviour {
             return;
         }
 
-        rewho = false;
+        knownAttacker = false;
         for (int i = 0; i < asists.Count; i++)
         {
             if (who == asists[i])
             {
-                rewho = true;
+                knownAttacker = true;
             }
         }
 
         audio.Play();
 
-        if(!rewho)
+        if(!knownAttacker)
         {
             asists.Add(who);
         }
@@ -159,21 +159,21 @@ public class BeastController : Photon.MonoBehaviour {
 
         if (currHp <= 0)
         {
-            StartCoroutine(DestroyTrup());
+            StartCoroutine(DestroyCorpse());
 
             isDie = true;
-            llider.isTrigger = true;
+            capsule.isTrigger = true;
             anim.SetTrigger("Death");
 
             navAgent.enabled = false;
             if (photonView.isMine)
             {
-                GameObject.Find("me").GetComponent<NetworkPlayer>().spawnTroller.BeastDeCount();
+                GameObject.Find("me").GetComponent<NetworkPlayer>().spawnController.BeastDeCount();
             }
         }
     }
 
-    IEnumerator DestroyTrup()
+    IEnumerator DestroyCorpse()
     {
         yield return new WaitForSeconds(30);
 
@@ -210,11 +210,11 @@ public class BeastController : Photon.MonoBehaviour {
             while (true)
             {
                 bool inRange = false;
-                for (int i = 0; i < playerPos.Length; i++)
+                for (int i = 0; i < players.Length; i++)
                 {
-                    if (playerPos[i] != null)
+                    if (players[i] != null)
                     {
-                        if (Vector3.Distance(transform.position, playerPos[i].transform.position) < range)
+                        if (Vector3.Distance(transform.position, players[i].transform.position) < range)
                         {
                             inRange = true;
                             if (beastType == 0)
@@ -227,12 +227,12 @@ public class BeastController : Photon.MonoBehaviour {
                                 {
                                     if (currHp < maxHp)
                                     {
-                                        Chase(playerPos[i].transform);
+                                        Chase(players[i].transform);
                                     }
                                 }
                                 else if (beastType == 2)
                                 {
-                                    Chase(playerPos[i].transform);
+                                    Chase(players[i].transform);
                                 }
                             }
                         }

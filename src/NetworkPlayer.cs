@@ -8,7 +8,7 @@ public class NetworkPlayer : Photon.MonoBehaviour {
 
     public float ArenaScore;
     public bool ontheBoat;
-    public SpawnController spawnTroller;
+    public SpawnController spawnController;
 
     public float currHp = 100;
     public float currFood;
@@ -33,7 +33,7 @@ public class NetworkPlayer : Photon.MonoBehaviour {
             {
                 timer.myPlayer = this;
             }
-            spawnTroller = FindObjectOfType<SpawnController>();
+            spawnController = FindObjectOfType<SpawnController>();
             StarterHungry();
         }
     }
