@@ -32,9 +32,9 @@ public class BuildingController : Photon.MonoBehaviour {
         BuildingCount++;
     }
 
-    public void OnMeBuilding(int type, Vector3 pos, Vector3 rot, BuildingId _tape)
+    public void OnMeBuilding(int type, Vector3 pos, Vector3 rot, BuildingId building)
     {
-        _buildings.Add(_tape);
+        _buildings.Add(building);
         _buildings[BuildingCount].id = BuildingCount;
         BuildingCount++;
     }
@@ -43,11 +43,11 @@ public class BuildingController : Photon.MonoBehaviour {
     {
         if (PhotonNetwork.isMasterClient)
         {
-            StartCoroutine(SendMeLisst(newPlayer));
+            StartCoroutine(SendBuildings(newPlayer));
         }
     }
 
-    IEnumerator SendMeLisst(PhotonPlayer target)
+    IEnumerator SendBuildings(PhotonPlayer target)
     {
         for (int i = 0; i < _buildings.Count; i++)
         {

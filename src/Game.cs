@@ -92,7 +92,7 @@ public class Game : Photon.MonoBehaviour {
 
     public void Respawn(GameObject go)
     {
-        StartCoroutine(Resoawner(go));
+        StartCoroutine(Respawner(go));
     }
 
     // For Kill Message 
@@ -108,7 +108,7 @@ public class Game : Photon.MonoBehaviour {
         killText.text = "You have been killed by ";
     }
 
-    IEnumerator Resoawner(GameObject go)
+    IEnumerator Respawner(GameObject go)
     {
         yield return new WaitForSeconds(3);
         go.transform.position = spawnPoint[Random.Range(0, 2)].position;
