@@ -9,7 +9,7 @@ public class ArenaStatList : Photon.MonoBehaviour {
     public GameObject statList;
 
     private bool open;
-    private CompInv<Player> cp = new CompInv<Player>();
+    private CompInv<Player> comparer = new CompInv<Player>();
     public List<Player> players = new List<Player>();
 
     void Start()
@@ -19,7 +19,7 @@ public class ArenaStatList : Photon.MonoBehaviour {
             players.Add(new Player(playerinlist.ID, playerinlist.name, playerinlist.GetScore()));
         }
 
-         players.Sort(cp);
+         players.Sort(comparer);
 
         for (int j = 0; j < playerNames.Length; j++)
         {
@@ -27,9 +27,9 @@ public class ArenaStatList : Photon.MonoBehaviour {
             {
                 playerNames[j].GetComponent<Text>().text = players[j].name;
                 playerNames[j].transform.GetChild(0).GetComponent<Text>().text = players[j].score.ToString();
-                GameObject[] finedplayer = GameObject.FindGameObjectsWithTag("Player");
+                GameObject[] foundPlayers = GameObject.FindGameObjectsWithTag("Player");
 
-                foreach (GameObject check in finedplayer)
+                foreach (GameObject check in foundPlayers)
                 {
                     for (int k = 0; k < players.Count && k < playerNames.Length; k++)
                     {
@@ -59,7 +59,7 @@ public class ArenaStatList : Photon.MonoBehaviour {
             players.Add(new Player(playerinlist.ID, playerinlist.name, playerinlist.GetScore()));
         }
 
-        players.Sort(cp);
+        players.Sort(comparer);
 
         for (int j = 0; j < playerNames.Length; j++)
         {
@@ -67,20 +67,16 @@ public class ArenaStatList : Photon.MonoBehaviour {
             {
                 playerNames[j].GetComponent<Text>().text = players[j].name;
                 playerNames[j].transform.GetChild(0).GetComponent<Text>().text = players[j].score.ToString();
-                GameObject[] finedplayer = GameObject.FindGameObjectsWithTag("Player");
+                GameObject[] foundPlayers = GameObject.FindGameObjectsWithTag("Player");
 
-                foreach (GameObject check in finedplayer)
+                foreach (GameObject check in foundPlayers)
                 {
 
                     for (int k = 0; k < players.Count && k < playerNames.Length; k++)
                     {
                         if (check.GetComponent<PhotonView>().owner.name == players[k].name)
                         {
-                            Text killnumber = playerNames[k].transform.GetChild(1).GetComponent<Text>();
-                            string imdelete = (int)check.GetComponent<NetworkPlayer>().ArenaScore + string.Empty;
-
-                            playerNames[k].transform.GetChild(1).GetComponent<Text>().text = imdelete;
-                            killnumber.text = imdelete;
+                            playerNames[k].transform.GetChild(1).GetComponent<Text>().text = (int)check.GetComponent<NetworkPlayer>().ArenaScore + string.Empty;
                         }
                     }
                 }
