@@ -75,8 +75,7 @@ public class Loading : MonoBehaviour {
                 options.customRoomProperties = new ExitGames.Client.Photon.Hashtable { { "Wd", 1 } };
 
                 options.isVisible = true;
-                byte maxPlayers = 8;
-                options.maxPlayers = maxPlayers;
+                options.maxPlayers = 8;
 
                 PhotonNetwork.CreateRoom(null, options, TypedLobby.Default);
                 return;
@@ -90,8 +89,7 @@ public class Loading : MonoBehaviour {
                 options.customRoomProperties = new ExitGames.Client.Photon.Hashtable { { "Ar", 2 } };
 
                 options.isVisible = true;
-                byte maxPlayers = 8;
-                options.maxPlayers = maxPlayers;
+                options.maxPlayers = 8;
 
                 PhotonNetwork.CreateRoom(null, options, TypedLobby.Default);
                 return;

@@ -135,7 +135,7 @@ public class Lobby : MonoBehaviour {
 
 	public Canvas inventoryCanvas;
 	public Slider videoS;
-	int qulityId;
+	int qualityId;
 	public GameObject[] InventoryIcons;
 
 
@@ -220,8 +220,7 @@ public class Lobby : MonoBehaviour {
 		// join will never find rooms created here.
 		Hashtable h = new Hashtable();
         h.Add("Wd", 1);		
-		int count = 8;
-		PhotonNetwork.JoinRandomRoom(h,(byte)count);
+		PhotonNetwork.JoinRandomRoom(h,8);
 
 		Loading.Load(LoadingScene.Game);
 	}
@@ -254,8 +253,7 @@ public class Lobby : MonoBehaviour {
 		if(createPass.isOn)
 		ro.isVisible = false;
 		else ro.isVisible = true;
-		int count = 8;
-		ro.maxPlayers = (byte)count;
+		ro.maxPlayers = 8;
 	
 		PhotonNetwork.CreateRoom(createRoomName.text,ro,TypedLobby.Default);
 
@@ -275,8 +273,7 @@ public class Lobby : MonoBehaviour {
 		// Arena rooms are told apart from normal rooms by "Ar" = 2 instead of "Wd" = 1.
 		Hashtable h = new Hashtable();
         h.Add("Ar", 2);		
-		int count = 8;
-		PhotonNetwork.JoinRandomRoom(h,(byte)count);
+		PhotonNetwork.JoinRandomRoom(h,8);
 
 		Loading.Load(LoadingScene.Arena);
 	}
