@@ -15,8 +15,8 @@ public class Player
         score = playerScore;
     }
 
-    public static int MyClassCompareDate(int sc1, int sc2)
+    public static int CompareScore(int score1, int score2)
     {
-        return sc1.CompareTo(sc2);
+        return score1.CompareTo(score2);
     }
 }
