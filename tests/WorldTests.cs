@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of the survival world, one test a job.
+/// What a player does in the survival world.
 /// </summary>
-public class WorldJobTests : World
+public class WorldTests : World
 {
     [Theory]
     [InlineData(false)]

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of the login, the lobby and the arena, one test a job.
+/// What a player does in the login, the lobby and the arena.
 /// </summary>
-public class MenuJobTests : World
+public class MenuTests : World
 {
     [Theory]
     [InlineData(0, "Lobby")]
